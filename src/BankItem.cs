@@ -66,9 +66,8 @@ public class BankItem : GUIItem
             }
 
             currentBadge.transform.SetParent(bagePlace.transform);
-            // This assigns the world position of the badge slot as a local offset inside that same
-            // slot.
-            currentBadge.localPosition = bagePlace.transform.position;
+            // The badge sits at the slot's own origin.
+            currentBadge.localPosition = Vector3.zero;
             currentBadge.localScale = Vector3.one;
         }
         else

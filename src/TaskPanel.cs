@@ -111,14 +111,15 @@ public class TaskPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs DoCurrentJob once for each job counted at the start, which is meant to finish the whole
-    /// queue for one rewarded ad.
+    /// Runs DoCurrentJob once for each job counted at the start, so one rewarded ad finishes the
+    /// whole queue.
     /// </summary>
     private void AdsSpeedUp()
     {
         var _jobs = _jobData.GetJobs();
+        int count = _jobs.Count;
 
-        for (int i = 0; i < _jobs.Count; i++)
+        for (int i = 0; i < count; i++)
         {
             _jobData.DoCurrentJob();
         }

@@ -3,8 +3,12 @@ using Mimenia.SDK;
 using Mimenia.SDK.Entities;
 
 /// <summary>
-/// Adds nothing to UINeedBuyItem.
+/// The need window of a short payment; ok closes it, which lets the payment go through.
 /// </summary>
 public class UIDefaultNeedItem : UINeedBuyItem
 {
+    public override void OkButtonClick()
+    {
+        Close();
+    }
 }

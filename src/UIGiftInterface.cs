@@ -17,6 +17,12 @@ public class UIGiftInterface : WindowBase {
         this.Open();
 
         this.gifts = gifts;
+
+        items.Clear();
+        for (int i = 0; i < gifts.Count; i++)
+        {
+            (items.getElement(i) as ItemPrefab).Init(gifts[i].id, gifts[i].Count.ToString());
+        }
     }
     
     /// <summary>

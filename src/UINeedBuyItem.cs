@@ -29,8 +29,8 @@ public class UINeedBuyItem : UINeedItem
     }
 
     /// <summary>
-    /// Compares each required count with what the player holds; the result is computed per call and
-    /// not kept.
+    /// Compares each required count with what the player holds; the ok button is interactable only
+    /// while the player holds every item.
     /// </summary>
     protected void CheckButtonActive(IList<Item> items)
     {
@@ -41,5 +41,7 @@ public class UINeedBuyItem : UINeedItem
             var countMy = Mimenia.SDK.Player.Current.Items.ItemCount(item.id);
             can &= (remainer <= countMy);
         }
+
+        okButton.interactable = can;
     }
 }

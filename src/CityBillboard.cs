@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+namespace Mimenia.SDK.GUI
+{
+    /// <summary>The city's name board; announces the name on load and when it changes.</summary>
+    public class CityBillboard : MonoBehaviour
+    {
+        public static CityBillboard Instance;
+        public static event Action<string> OnNameLoad;
+
+        void Awake() => Instance = this;
+        void OnEnable() => Player.OnLoaded += Loaded;
+        void OnDisable() => Player.OnLoaded -= Loaded;
+
+        void Loaded(Player player, bool firstLoad) => OnNameLoad?.Invoke(player.cityName);
+
+        public void SetCityName(string cityName)
+        {
+            Player.Current.cityName = cityName;
+            OnNameLoad?.Invoke(cityName);
+        }
+    }
+}

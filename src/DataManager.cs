@@ -1,0 +1,7 @@
+namespace Mimenia.SDK
+{
+    public static class DataManager
+    {
+        public static ItemDatabase items => ItemDatabase.instance;
+    }
+}

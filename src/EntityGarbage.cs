@@ -1,0 +1,4 @@
+namespace Mimenia.SDK.Entities
+{
+    public class EntityGarbage : EntityCollectable { }
+}

@@ -1,0 +1,4 @@
+namespace Mimenia.SDK.Tools
+{
+    public class ExpSlider : MainSlider { }
+}

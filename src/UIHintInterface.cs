@@ -1,0 +1,3 @@
+using Mimenia.SDK.GUI;
+
+public class UIHintInterface : WindowBase { }

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Mimenia.SDK;
+using Mimenia.SDK.GUI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds the example's scene from a copy of the sample save, edited by the test.</summary>
+public abstract class SceneTest
+{
+    protected string savePath = Path.GetTempFileName();
+
+    protected void Load(Action<JsonNode> edit = null)
+    {
+        var save = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "save.json")));
+        edit?.Invoke(save["player"]);
+        File.WriteAllText(savePath, save.ToJsonString());
+        Scene.Build(savePath);
+    }
+
+    protected static Player Me => Player.Current;
+    protected static T Window<T>() where T : WindowBase => GUIManager.Instance.GetWindow<T>();
+    protected static void Run(string command) => Program.Run(command.Split(' '));
+    protected static void Wait(float seconds) => Time.Advance(seconds);
+    protected static string Text(string path) => Program.Find(path).GetComponent<Text>().text;
+    protected static bool Shown(string path) => Program.Find(path).activeInHierarchy;
+    protected static int Count(int id) => Me.Items.ItemCount(id);
+    protected static bool Opened<T>() where T : WindowBase => Window<T>().IsOpened;
+    protected static JsonNode Entity(JsonNode player, string id) => player["entities"]["list"].AsArray().First(e => (string)e["id"] == id);
+}
