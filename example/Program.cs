@@ -68,7 +68,7 @@ public static class Program
     }
 
     static IEnumerable<GameObject> Screens() =>
-        new[] { Root("UIMainInterface") }.Concat(GUIManager.Instance.GetComponentsInChildren<WindowBase>(true).Where(w => w.IsOpened).Select(w => w.gameObject));
+        new[] { Root("UIMainInterface"), Root("SoaringText") }.Concat(GUIManager.Instance.GetComponentsInChildren<WindowBase>(true).Where(w => w.IsOpened).Select(w => w.gameObject));
 
     static GameObject Root(string name) => Scene.roots.FirstOrDefault(r => r && r.name == name) ?? throw new ArgumentException("no object " + name);
 
@@ -79,23 +79,29 @@ public static class Program
         var found = Screens().FirstOrDefault(s => s.name == names[0])?.transform;
         foreach (var name in names.Skip(1))
             found = found?.GetComponentsInChildren<Transform>(true).Where(t => t.parent == found && t.name == name).OrderBy(t => !t.gameObject.activeSelf).FirstOrDefault();
-        return found?.gameObject ?? throw new ArgumentException("nothing at " + path);
+        return found != null && found.gameObject.activeInHierarchy ? found.gameObject : throw new ArgumentException("nothing at " + path);
     }
 
     /// <summary>One line a visible text, picture, button, input and slider of the HUD and each open window.</summary>
     public static List<string> Screen()
     {
         var lines = new List<string>();
-        foreach (var screen in Screens()) Describe(screen.transform, screen.name, lines);
+        foreach (var screen in Screens())
+        {
+            if (screen.GetComponent<WindowBase>() != null) lines.Add($"[{screen.name}]");
+            Describe(screen.transform, screen.name, lines);
+        }
         return lines;
     }
+
+    static string Hex(Color c) => $"#{(int)(c.r * 255):x2}{(int)(c.g * 255):x2}{(int)(c.b * 255):x2}";
 
     static void Describe(Transform t, string path, List<string> lines)
     {
         if (!t.gameObject.activeInHierarchy) return;
         foreach (var c in t.gameObject.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == t.gameObject))
         {
-            if (c is Text text && text.enabled) lines.Add($"{path} \"{text.text}\"{(text.color.Equals(Color.white) ? "" : $" #{(int)(text.color.r * 255):x2}{(int)(text.color.g * 255):x2}{(int)(text.color.b * 255):x2}")}");
+            if (c is Text text && text.enabled) lines.Add($"{path} \"{text.text}\"{(text.color.Equals(Color.white) ? "" : " " + Hex(text.color))}");
             if (c is Image image && image.enabled && image.sprite) lines.Add($"{path} [{image.sprite.name}]");
             if (c is Button button) lines.Add($"{path} (button{(button.enabled && button.interactable ? "" : ", off")})");
             if (c is InputField input) lines.Add($"{path} [input: {input.text}]");

@@ -25,7 +25,7 @@ public static class Scene
         roots.Clear();
         Make<GameStart>("Game", null, s => s.savePath = savePath);
         Make<GameCamera>("GameCamera");
-        Make<SoaringText>("SoaringText");
+        Make<SoaringText>("SoaringText", null, s => s.Hide());
         foreach (var entity in Player.Current.Entities.GetEntities())
         {
             var view = Make<EntityView>(entity.id, null, v => v.Entity = entity);
@@ -35,7 +35,7 @@ public static class Scene
         }
         Make<DeliveryStation>("DeliveryStation");
         Make<FlyingShip>("FlyingShip");
-        Make<UIMainInterface>("UIMainInterface");
+        Nest(Make<UIMainInterface>("UIMainInterface"), "newItemsInShopCountText", "newItemsBadge");
         Make<CityBillboard>("CityBillboard");
         PoolManager.Pools["particles"] = new SpawnPool();
         var gui = Make<GUIManager>("GUIManager").transform;
@@ -47,13 +47,14 @@ public static class Scene
     static void SetScene(Component window)
     {
         if (window is ShopWindow) Set(window, "priceSprites", Enum.GetNames(typeof(SpritesEnum)).Select(n => new Sprite(n)).ToArray());
+        if (window is UIOrdersInterface orders) Nest(orders.detailPanel, "timeText", "timer");
         if (window is UIInfo info) info.ButtonSprites = Enum.GetNames(typeof(UIInfo.ButtonType)).Select(n => new Sprite(n)).ToArray();
         if (!(window is UIBank bank)) return;
         var pages = new[] { ("gems", GameData.Current.gems), ("coins", GameData.Current.coins) }.Select(p => new BankPage(p.Item1, "bank_" + p.Item1, p.Item2,
             (TabItem)Make(typeof(TabItem), p.Item1 + "Tab", bank.transform), ItemDatabase.instance[p.Item2].icon,
-            BankBundles.list.Where(b => b.page == p.Item1).Select(b => new UIBank.Link { Tag = b._tag, Prefab = new GameObject(b._tag) }).ToArray()));
+            BankBundles.list.Where(b => b.page == p.Item1).Select(b => new UIBank.Link { Tag = b._tag, Prefab = Art(b._tag) }).ToArray()));
         Set(bank, "pages", pages.ToArray());
-        Set(bank, "badges", new[] { null, new GameObject("badge_best"), new GameObject("badge_popular") });
+        Set(bank, "badges", new[] { null, Art("badge_best"), Art("badge_popular") });
     }
 
     public static T Make<T>(string name, Transform parent = null, Action<T> init = null) where T : Component =>
@@ -97,6 +98,22 @@ public static class Scene
                     f.SetValue(component, value);
                 }
             }
+    }
+
+    /// <summary>A placeholder picture.</summary>
+    static GameObject Art(string name)
+    {
+        var art = new GameObject(name);
+        art.AddComponent<Image>().sprite = new Sprite(name);
+        return art;
+    }
+
+    /// <summary>Puts the object of a field inside a holder of its own, where the script expects one.</summary>
+    static void Nest(Component owner, string field, string holder)
+    {
+        var target = ((Component)owner.GetType().GetField(field, Fields).GetValue(owner)).transform;
+        var parent = Child(owner, holder).transform;
+        target.SetParent(parent);
     }
 
     static GameObject Child(Component parent, string name)

@@ -21,6 +21,7 @@ namespace Mimenia.SDK.Items
             countText.color = missing.Count > 0 ? BadColor : GoodColor;
             int price = GamePricing.ItemPrice(missing);
             priceText.text = price.ToString();
+            priceText.enabled = missing.Count > 0;
             buyButton.gameObject.SetActive(missing.Count > 0);
             buyButton.onClick.RemoveAllListeners();
             buyButton.onClick.AddListener(() => Payment.Pay(new Item(items.Gems.id, price), tag, () =>

@@ -9,7 +9,7 @@ namespace Mimenia.SDK.GUI
     public class CarQuestItem : GUIItem, IPointerClickHandler
     {
         public Text QuestName;
-        [SerializeField] GameObject deletedMark;
+        [SerializeField] Image deletedMark;
         public int Number;
         public CarQuestInfo QuestInfo;
 
@@ -27,10 +27,10 @@ namespace Mimenia.SDK.GUI
         public void Delete()
         {
             QuestInfo.deletedUntil = Clocks.time + GameData.Current.deleteTime;
-            deletedMark.SetActive(true);
+            deletedMark.gameObject.SetActive(true);
         }
 
-        public void EnableQuest() => deletedMark.SetActive(IsDeleted());
+        public void EnableQuest() => deletedMark.gameObject.SetActive(IsDeleted());
 
         public void OnPointerClick(PointerEventData eventData) => UICarQuests.Instance.Select(this);
     }

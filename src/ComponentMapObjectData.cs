@@ -27,7 +27,7 @@ namespace Mimenia.SDK.Entities
                     else gui.OpenWindow<UICarQuests>();
                     break;
                 case EntityCategory.Festival:
-                    gui.GetWindow<UIProgressFestival>().Open(Entity);
+                    if (busy) gui.GetWindow<UIProgressFestival>().Open(Entity);
                     break;
                 case EntityCategory.Factory:
                 case EntityCategory.SpechialFactory:

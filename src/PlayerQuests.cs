@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Serialization;
 using Mimenia.SDK.QuestComponents;
 using Mimenia.SDK.Tools;
 using UnityEngine;
@@ -27,6 +28,7 @@ namespace Mimenia.SDK
         public int addedFestivalTime => GameData.Current.addedFestivalTime;
 
         /// <summary>Each deleted car quest with the time its countdown ends.</summary>
+        [JsonIgnore]
         public Dictionary<CarQuestInfo, long> DeletedCarQuestsManager =>
             carQuests.Where(q => q.deletedUntil > 0).ToDictionary(q => q, q => q.deletedUntil);
 

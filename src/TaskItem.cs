@@ -21,6 +21,7 @@ namespace Mimenia.SDK.GUI
             icon.enabled = sprite != null;
             buyButton.gameObject.SetActive(onBuy != null);
             priceText.text = price.ToString();
+            priceText.enabled = onBuy != null;
             buyButton.onClick.RemoveAllListeners();
             if (onBuy != null) buyButton.onClick.AddListener(() => onBuy());
         }
