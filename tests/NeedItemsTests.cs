@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using Mimenia.SDK;
+using Mimenia.SDK.Items;
+using Mimenia.SDK.Plugins;
+using Xunit;
+
+public class NeedItemsTests : SceneTest
+{
+    [Fact]
+    public void ShortPaymentListsTheMissingItemsAndGoesThroughOnceBought()
+    {
+        Load();
+        int paid = 0;
+        Payment.Pay(new List<Item> { new Item(11, 2), new Item(12, 3) }, StatisticTag.RECIPE, () => paid++, null, null);
+        Assert.True(Opened<UIDefaultNeedItem>());
+        Assert.Equal("1/3", Text("UIDefaultNeedItem/itemsList/0/countText"));
+        Assert.False(Shown("UIDefaultNeedItem/itemsList/1"));
+        Run("click UIDefaultNeedItem/okButton");
+        Assert.True(Opened<UIDefaultNeedItem>());
+        Run("click UIDefaultNeedItem/itemsList/0/buyButton");
+        Assert.Equal(36, Count(1));
+        Assert.Equal("3/3", Text("UIDefaultNeedItem/itemsList/0/countText"));
+        Run("click UIDefaultNeedItem/okButton");
+        Assert.Equal(1, paid);
+        Assert.Equal(0, Count(12));
+        Assert.Equal(1, Count(11));
+        Assert.False(Opened<UIDefaultNeedItem>());
+    }
+
+    [Fact]
+    public void ClosingTheNeedWindowShortFailsThePayment()
+    {
+        Load();
+        int failed = 0;
+        Payment.Pay(new Item(12, 3), StatisticTag.RECIPE, null, () => failed++, null);
+        Run("click UIDefaultNeedItem/closeButton");
+        Assert.Equal(1, failed);
+        Assert.Equal(1, Count(12));
+    }
+
+    [Fact]
+    public void InfoButtonMarkedCallOnCloseRunsOnceOnCloseAndNotAfterAPress()
+    {
+        Load();
+        int calls = 0;
+        var button = new UIInfo.ButtonInfo("Ok", () => calls++, UIInfo.ButtonType.Blue, true);
+        UIInfo.Show("Title", "Text", new List<Item> { new Item(11, 4) }, button);
+        Assert.Equal("Ok", Text("UIInfo/Buttons/0/Text"));
+        Assert.Equal("4", Text("UIInfo/itemsList/0/countText"));
+        Run("click UIInfo/closeButton");
+        Assert.Equal(1, calls);
+        UIInfo.Show("Title", "Text", button);
+        Run("click UIInfo/Buttons/0/Button");
+        Assert.Equal(2, calls);
+        Assert.False(Opened<UIInfo>());
+    }
+
+    [Fact]
+    public void QueuedInfoWaitsForTheOpenWindow()
+    {
+        Load();
+        var settings = Mimenia.SDK.GUI.GUIManager.Instance.OpenWindow<UISettingsInterface>();
+        UIInfo.ShowQueued("Title", "Text", new List<Item>(), new UIInfo.ButtonInfo("Ok"));
+        Assert.False(Opened<UIInfo>());
+        settings.Close();
+        Assert.True(Opened<UIInfo>());
+        Assert.Equal("Title", Text("UIInfo/TitleText"));
+    }
+
+    [Fact]
+    public void RepairOkRunsItsActionBeforeClosing()
+    {
+        Load();
+        bool openWhenRun = false;
+        UIRepairShip.Show(new List<Item> { new Item(11, 1) }, () => openWhenRun = Opened<UIRepairShip>(), StatisticTag.RECIPE, null);
+        Assert.Equal("Repair the airship", Text("UIRepairShip/titleText"));
+        Run("click UIRepairShip/okButton");
+        Assert.True(openWhenRun);
+        Assert.False(Opened<UIRepairShip>());
+    }
+
+    [Fact]
+    public void GiftWindowListsTheGifts()
+    {
+        Load();
+        UIGiftInterface.Show(new List<Item> { new Item(2, 50), new Item(12, 2) });
+        Assert.Equal("50", Text("UIGiftInterface/items/0/countText"));
+        Assert.Equal("2", Text("UIGiftInterface/items/1/countText"));
+    }
+}
