@@ -78,7 +78,7 @@ public static class Program
         var names = path.Split('/');
         var found = Screens().FirstOrDefault(s => s.name == names[0])?.transform;
         foreach (var name in names.Skip(1))
-            found = found?.GetComponentsInChildren<Transform>(true).Where(t => t.parent == found && t.name == name).OrderBy(t => !t.gameObject.activeSelf).FirstOrDefault();
+            found = Enumerable.Range(0, found?.childCount ?? 0).Select(i => found.GetChild(i)).Where(t => t.name == name).OrderBy(t => !t.gameObject.activeSelf).FirstOrDefault();
         return found != null && found.gameObject.activeInHierarchy ? found.gameObject : throw new ArgumentException("nothing at " + path);
     }
 

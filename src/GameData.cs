@@ -23,7 +23,6 @@ namespace Mimenia.SDK
         {
             IncludeFields = true,
             IgnoreReadOnlyProperties = true,
-            IgnoreReadOnlyFields = true,
             PropertyNameCaseInsensitive = true,
             WriteIndented = true,
             Converters = { new JsonStringEnumConverter(), new SpriteConverter() },

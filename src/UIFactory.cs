@@ -10,10 +10,11 @@ public class UIFactory : WindowBase
     public override bool Open(EntityBase entity)
     {
         if (!Open()) return false;
-        taskPanel.Open();
         taskPanel.Init(entity.GetData<ComponentJobQueueData>());
         return true;
     }
+
+    public override void OnOpen() => taskPanel.Open();
 
     public override void OnClose() => taskPanel.Close();
 }

@@ -22,9 +22,6 @@ public class UITweener : MonoBehaviour
     public Method method;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    /// <summary>True after a forward play has ended, false after a reverse one.</summary>
-    public bool forward { get; private set; }
-
     public void ResetToBeginning() => StopAllCoroutines();
     public void PlayForward() => Play(true);
     public void PlayReverse() => Play(false);
@@ -33,14 +30,13 @@ public class UITweener : MonoBehaviour
     {
         enabled = true;
         StopAllCoroutines();
-        if (gameObject.activeInHierarchy) StartCoroutine(Run(forward));
+        if (gameObject.activeInHierarchy) StartCoroutine(Run());
     }
 
-    IEnumerator Run(bool forward)
+    IEnumerator Run()
     {
         yield return new WaitForSeconds(delay + duration);
         if (!enabled) yield break;
-        this.forward = forward;
         foreach (var call in onFinished.ToList()) call.Execute();
     }
 }

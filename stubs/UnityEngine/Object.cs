@@ -21,8 +21,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (IsNull(go)) return;
+            if (!(obj is GameObject go) || IsNull(go)) return;
             go.SetActive(false);
             go.transform.SetParent(null);
             go.MarkDestroyed();
