@@ -46,9 +46,9 @@ public static class Scene
 
     static void SetScene(Component window)
     {
-        if (window is ShopWindow) Set(window, "priceSprites", Enum.GetNames(typeof(SpritesEnum)).Select(n => new Sprite(n)).ToArray());
+        if (window is ShopWindow) Set(window, "priceSprites", Sprites<SpritesEnum>());
         if (window is UIOrdersInterface orders) Nest(orders.detailPanel, "timeText", "timer");
-        if (window is UIInfo info) info.ButtonSprites = Enum.GetNames(typeof(UIInfo.ButtonType)).Select(n => new Sprite(n)).ToArray();
+        if (window is UIInfo info) info.ButtonSprites = Sprites<UIInfo.ButtonType>();
         if (!(window is UIBank bank)) return;
         var pages = new[] { ("gems", GameData.Current.gems), ("coins", GameData.Current.coins) }.Select(p => new BankPage(p.Item1, "bank_" + p.Item1, p.Item2,
             (TabItem)Make(typeof(TabItem), p.Item1 + "Tab", bank.transform), ItemDatabase.instance[p.Item2].icon,
@@ -99,6 +99,9 @@ public static class Scene
                 }
             }
     }
+
+    /// <summary>One placeholder sprite for each value of the enum, named after it.</summary>
+    static Sprite[] Sprites<TEnum>() where TEnum : struct, Enum => Enum.GetNames<TEnum>().Select(n => new Sprite(n)).ToArray();
 
     /// <summary>A placeholder picture.</summary>
     static GameObject Art(string name)

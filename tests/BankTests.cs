@@ -18,6 +18,7 @@ public class BankTests : SceneTest
         Assert.Equal(2, Tiles().Length);
         Wait(0.3f);
         Assert.Equal(new[] { "10", "$0.99", "60", "$4.99", "150", "$9.99" }, Tiles().Select(l => l.Split('"')[1]));
+        Assert.True(Shown("UIBank/items/1/bg/chest(Clone)"));
         Run("click UIBank/coinsTab/button");
         Wait(1);
         Assert.Equal("Coins", Text("UIBank/titleText"));

@@ -23,17 +23,18 @@ public class DeliveryTests : SceneTest
     [Fact]
     public void SendPaysRefillsTheSlotAndSendsTheCar()
     {
-        Load();
+        Load(p => p["items"]["counts"]["11"] = 2);
         Run("tap station");
         var sent = Window<UICarQuests>().SelectedQuest.QuestInfo;
         Run("click UICarQuests/SendButton");
-        Assert.Equal(1, Count(11));
+        Assert.Equal(0, Count(11));
         Assert.Same(sent, Me.Quests.ActiveCarQuest);
         Assert.DoesNotContain(sent, Me.Quests.carQuests);
         Assert.Equal("car_bread", Me.Quests.carQuests[0].name);
         Assert.Equal(120, StationJobs.GetCurrentJob().Timer);
         Assert.False(DeliveryStation.Instance.car.gameObject.activeSelf);
         Assert.False(Opened<UICarQuests>());
+        Assert.DoesNotContain(DeliveryStation.Instance.GetComponentsInChildren<UnityEngine.Transform>(), t => t.name == "readySign");
     }
 
     [Fact]

@@ -79,6 +79,39 @@ public class NeedItemsTests : SceneTest
         Assert.False(Opened<UIRepairShip>());
     }
 
+    [Theory]
+    [InlineData(typeof(UIRepairDelivery), "Repair the station")]
+    [InlineData(typeof(UIRepairFestival), "Repair the stage")]
+    [InlineData(typeof(UIRepairRailway), "Repair the railway")]
+    [InlineData(typeof(UITamePets), null)]
+    [InlineData(typeof(UINeedQuestItem), null)]
+    public void NeedWindowsOpenWithTheirTitlesAndRows(System.Type type, string title)
+    {
+        Load();
+        var window = (UINeedBuyItem)System.Array.Find(Mimenia.SDK.GUI.GUIManager.Instance.GetComponentsInChildren<UINeedBuyItem>(true), w => w.GetType() == type);
+        window.SetItems(new List<Item> { new Item(12, 2) }, StatisticTag.RECIPE, null);
+        Assert.True(window.IsOpened);
+        Assert.Equal("1/2", Text(type.Name + "/itemsList/0/countText"));
+        if (title != null) Assert.Equal(title, Text(type.Name + "/titleText"));
+    }
+
+    [Fact]
+    public void PlainNeedWindowsListIdsAndCountsAndClose()
+    {
+        Load();
+        UINeedItem.Show(new List<Item> { new Item(13, 5) }, "Need", StatisticTag.RECIPE, null);
+        Assert.Equal("5", Text("UINeedItem/itemsList/0/countText"));
+        Run("click UINeedItem/okButton");
+        Assert.False(Opened<UINeedItem>());
+        var resources = Window<UINeedResourcesInterface>();
+        resources.Open();
+        resources.Set(new List<Item> { new Item(13, 2) }, 7, StatisticTag.RECIPE, null);
+        Assert.Equal("7", Text("UINeedResourcesInterface/priceText"));
+        Assert.Equal("2", Text("UINeedResourcesInterface/itemsList/0/countText"));
+        resources.Set(null, 0, StatisticTag.RECIPE, null);
+        Assert.False(resources.IsOpened);
+    }
+
     [Fact]
     public void GiftWindowListsTheGifts()
     {

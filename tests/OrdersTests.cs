@@ -36,6 +36,8 @@ public class OrdersTests : SceneTest
         Assert.Equal("3/2", Text("UIOrdersInterface/detailPanel/needList/0/countText"));
         Run("click UIOrdersInterface/orderList/1");
         Assert.Equal("0/1", Text("UIOrdersInterface/detailPanel/needList/0/countText"));
+        Run("click UIOrdersInterface/detailPanel/needList/0");
+        Assert.Equal("Planks", Text("SoaringText/text"));
         Run("click UIOrdersInterface/orderList/0");
         Run("click UIOrdersInterface/detailPanel/sendButton");
         Assert.Equal(1, Count(11));

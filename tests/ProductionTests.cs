@@ -124,6 +124,8 @@ public class ProductionTests : SceneTest
         Run("click UIProgressInterface/speedUpButton");
         Assert.Equal(33, Count(1));
         Assert.Equal("1m 30s", Text("UIProgressInterface/timeText"));
+        Wait(90);
+        Assert.False(Opened<UIProgressInterface>());
     }
 
     [Theory]
