@@ -8,7 +8,6 @@ using Mimenia.SDK.GUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -30,8 +29,12 @@ public static class Program
                 Console.WriteLine("error: " + e.Message);
             }
             var now = Screen();
-            foreach (var l in words[0] == "show" ? now : now.Except(shown)) Console.WriteLine((words[0] == "show" ? "" : "+ ") + l);
-            if (words[0] != "show") foreach (var l in shown.Except(now)) Console.WriteLine("- " + l);
+            if (words[0] == "show") Console.WriteLine(string.Join("\n", now));
+            else
+            {
+                foreach (var l in now.Except(shown)) Console.WriteLine("+ " + l);
+                foreach (var l in shown.Except(now)) Console.WriteLine("- " + l);
+            }
             shown = now;
         }
     }

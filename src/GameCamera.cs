@@ -16,13 +16,13 @@ namespace Mimenia.SDK
         }
 
         public static GameCamera instance;
-        public static Restriction restrictions;
 
         public event Action preClick;
         public event Action<Transform> OnDragStart;
         public event Action onDragEnd;
 
-        public static Restriction GetRestrictions() => restrictions;
+        /// <summary>What the camera may not do now; nothing restricts it yet.</summary>
+        public static Restriction GetRestrictions() => Restriction.None;
 
         void Awake() => instance = this;
 
