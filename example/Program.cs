@@ -23,6 +23,7 @@ public static class Program
             try
             {
                 if (!Run(words)) return;
+                if (words[0] != "wait") Time.Advance(0.1f);
             }
             catch (Exception e)
             {
@@ -61,11 +62,15 @@ public static class Program
                 foreach (var entity in words.Skip(2)) item.OnDrag(new PointerEventData { pointerEnter = Root(entity) });
                 item.OnEndDrag(new PointerEventData());
                 break;
+            case "close":
+                var window = GUIManager.Instance.GetComponentsInChildren<WindowBase>(true).FirstOrDefault(w => w.IsOpened && w.name == words[1]);
+                (window ?? throw new ArgumentException("no open window " + words[1])).Close();
+                break;
             case "wait": Time.Advance(Number(1)); break;
             case "quit":
                 Root("Game").SendMessage("OnApplicationQuit");
                 return false;
-            default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, tap ENTITY, move ENTITY X Z, drag PATH ENTITY..., wait SECONDS, quit"); break;
+            default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, tap ENTITY, move ENTITY X Z, drag PATH ENTITY..., close WINDOW, wait SECONDS, quit"); break;
         }
         return true;
     }

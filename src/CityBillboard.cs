@@ -15,8 +15,10 @@ namespace Mimenia.SDK.GUI
 
         void Loaded(Player player, bool firstLoad) => OnNameLoad?.Invoke(player.cityName);
 
+        /// <summary>Keeps the current name when the new one is empty or only spaces.</summary>
         public void SetCityName(string cityName)
         {
+            if (string.IsNullOrWhiteSpace(cityName)) return;
             Player.Current.cityName = cityName;
             OnNameLoad?.Invoke(cityName);
         }

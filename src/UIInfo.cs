@@ -90,7 +90,7 @@ public partial class UIInfo : WindowBase
     
     public static void ShowQueued(string _title, string _dialog, params ButtonInfo[] _buttons)
     {
-        GUIManager.Instance.OpenWindowQueued<UIInfo>().Init(_title, _dialog, null, _buttons);
+        ShowQueued(_title, _dialog, null, _buttons);
     }
 
     public static void ShowQueued(string _title, string _dialog, IList<Item> _items, params ButtonInfo[] _buttons)

@@ -1,16 +1,29 @@
+using Mimenia.SDK.Plugins;
 using Mimenia.SDK.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Mimenia.SDK.GUI
 {
-    /// <summary>The HUD's experience bar toward the next level.</summary>
+    /// <summary>The HUD's experience bar toward the next level; follows the items and the level once drawn.</summary>
     public class UIItemCountSlider : MonoBehaviour
     {
         [SerializeField] Text countText;
         [SerializeField] MainSlider slider;
 
+        void OnEnable() => PlayerExperience.LevelUpEvent += Draw;
+        void OnDisable() => PlayerExperience.LevelUpEvent -= Draw;
+
         public void Init()
+        {
+            Player.Current.Items.ItemsUpdatedEvent -= ItemsUpdated;
+            Player.Current.Items.ItemsUpdatedEvent += ItemsUpdated;
+            Draw();
+        }
+
+        void ItemsUpdated(int id, int count, StatisticTag tag) => Draw();
+
+        void Draw()
         {
             var player = Player.Current;
             var levels = GameData.Current.levels;

@@ -150,14 +150,11 @@ public class UIMainInterface : MonoBehaviour
 
     private void ItemUpdate(int pId, int pCount, StatisticTag pStatisticTag)
     {
-        // A negative count means items were spent, so the balance labels are refreshed. A gain
-        // instead lets the rating prompt be checked.
-        if (pCount < 0)
-        {
-            crystalCountText.text = Player.Current.Items.Gems.Count.ToString();
-            coinsCountText.text = Player.Current.Items.Coins.Count.ToString();
-        }
-        else if (!_isLevelShow)
+        // The balance labels are refreshed on every change. A gain also lets the rating prompt be
+        // checked.
+        crystalCountText.text = Player.Current.Items.Gems.Count.ToString();
+        coinsCountText.text = Player.Current.Items.Coins.Count.ToString();
+        if (pCount >= 0 && !_isLevelShow)
         {
             ShowVote();
         }
@@ -345,15 +342,15 @@ public class UIMainInterface : MonoBehaviour
         {
             peopleAttentionImage.enabled = false;
 
-            // Only the last house builder found is used in the loop. Its population is added to
-            // see whether finishing it would pass the limit.
+            // The people of every house under construction are added up to see whether finishing
+            // them would pass the limit.
             var entities = Player.Current.Entities.GetEntities<EntityBuilder>();
             int nextCount = 0;
             foreach (EntityBuilder entityBuilder in entities)
             {
                 if (entityBuilder.EntityData.Category == EntityCategory.House)
                 {
-                    nextCount = Population.GetPopulationInfo(entityBuilder.Entity).Value;
+                    nextCount += Population.GetPopulationInfo(entityBuilder.Entity).Value;
                 }
             }
 

@@ -12,7 +12,7 @@ public class HudTests : SceneTest
     const string Hud = "UIMainInterface/";
 
     [Fact]
-    public void ShowsTheCityOnLoadAndSpendingUpdatesIt()
+    public void ShowsTheCityOnLoadAndSpendingOrGainingUpdatesIt()
     {
         Load();
         Assert.Equal("40", Text(Hud + "crystalCountText"));
@@ -23,6 +23,23 @@ public class HudTests : SceneTest
         Assert.Equal("2", Text(Hud + "newItemsBadge/newItemsInShopCountText"));
         Me.Items.RemoveItem(Me.Items.Coins, 300, null, StatisticTag.RECIPE);
         Assert.Equal("500", Text(Hud + "coinsCountText"));
+        Me.Items.AddItem(2, 60, StatisticTag.RECIPE);
+        Me.Items.AddItem(3, 6, StatisticTag.RECIPE);
+        Assert.Equal("560", Text(Hud + "coinsCountText"));
+        Assert.Equal("171/230", Text(Hud + "expSlider/countText"));
+    }
+
+    [Fact]
+    public void TwoHousesUnderConstructionThatTogetherPassTheLimitTurnThePopulationRed()
+    {
+        Load(p =>
+        {
+            Remove(p, "house");
+            var second = Entity(p, "house2").DeepClone();
+            second["id"] = "house3";
+            Entities(p).Add(second);
+        });
+        Assert.Equal("MaxPeople", Program.Find(Hud + "peopleImage").GetComponent<Image>().sprite.name);
     }
 
     [Theory]
@@ -87,17 +104,19 @@ public class HudTests : SceneTest
         Assert.Equal("No room for more people", Text("NeedPeopleMessages/titleText"));
     }
 
-    [Fact]
-    public void RenameSetsTheCityNameAndKeepsItInTheSave()
+    [Theory]
+    [InlineData("New Town", "New Town")]
+    [InlineData(" ", "Riverside")]
+    public void RenameSetsTheCityNameUnlessEmptyAndKeepsItInTheSave(string typed, string name)
     {
         Load();
         Run("click " + Hud + "renameCityButton");
-        Run("type BillboardInterface/inputField New Town");
+        Run("type BillboardInterface/inputField " + typed);
         Run("click BillboardInterface/okButton");
         Assert.False(Opened<BillboardInterface>());
-        Assert.Equal("New Town", Text(Hud + "cityNameText"));
+        Assert.Equal(name, Text(Hud + "cityNameText"));
         Run("quit");
-        Assert.Contains("\"cityName\": \"New Town\"", File.ReadAllText(savePath));
+        Assert.Contains($"\"cityName\": \"{name}\"", File.ReadAllText(savePath));
     }
 
     [Theory]

@@ -56,15 +56,15 @@ public class NeedItemsTests : SceneTest
     }
 
     [Fact]
-    public void QueuedInfoWaitsForTheOpenWindow()
+    public void QueuedInfoLeavesTheOpenOneAsItIsAndShowsOnceItCloses()
     {
         Load();
-        var settings = Mimenia.SDK.GUI.GUIManager.Instance.OpenWindow<UISettingsInterface>();
-        UIInfo.ShowQueued("Title", "Text", new List<Item>(), new UIInfo.ButtonInfo("Ok"));
-        Assert.False(Opened<UIInfo>());
-        settings.Close();
+        UIInfo.Show("First", "Text", new UIInfo.ButtonInfo("Ok"));
+        UIInfo.ShowQueued("Second", "Text", new UIInfo.ButtonInfo("Ok"));
+        Assert.Equal("First", Text("UIInfo/TitleText"));
+        Run("click UIInfo/closeButton");
         Assert.True(Opened<UIInfo>());
-        Assert.Equal("Title", Text("UIInfo/TitleText"));
+        Assert.Equal("Second", Text("UIInfo/TitleText"));
     }
 
     [Fact]
