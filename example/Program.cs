@@ -62,10 +62,7 @@ public static class Program
                 foreach (var entity in words.Skip(2)) item.OnDrag(new PointerEventData { pointerEnter = Root(entity) });
                 item.OnEndDrag(new PointerEventData());
                 break;
-            case "close":
-                var window = GUIManager.Instance.GetComponentsInChildren<WindowBase>(true).FirstOrDefault(w => w.IsOpened && w.name == words[1]);
-                (window ?? throw new ArgumentException("no open window " + words[1])).Close();
-                break;
+            case "close": Find(words[1]).GetComponent<WindowBase>().Close(); break;
             case "wait": Time.Advance(Number(1)); break;
             case "quit":
                 Root("Game").SendMessage("OnApplicationQuit");
