@@ -24,6 +24,7 @@ public class SoaringText : MonoBehaviour
     public float delay;
 
     private int prevLvl;
+    private IEnumerator waitStart;
 
     private const string needLevelKey = "Level_needed";
 
@@ -44,8 +45,8 @@ public class SoaringText : MonoBehaviour
             text.text = string.Format(Language.Get(needLevelKey), level);
             this.duration = duration;
 
-            StopCoroutine(WaitStart());
-            StartCoroutine(WaitStart());
+            if (waitStart != null) StopCoroutine(waitStart);
+            StartCoroutine(waitStart = WaitStart());
         }
     }
 
@@ -61,8 +62,8 @@ public class SoaringText : MonoBehaviour
             text.color = Color.white;
             text.text = pText;
 
-            StopCoroutine(WaitStart());
-            StartCoroutine(WaitStart());
+            if (waitStart != null) StopCoroutine(waitStart);
+            StartCoroutine(waitStart = WaitStart());
         }
     }
 
@@ -87,7 +88,8 @@ public class SoaringText : MonoBehaviour
         scaleTweener.enabled = false;
         colorTweener.enabled = false;
 
-        StopCoroutine(WaitStart());
+        GameCamera.instance.preClick -= AnimStart;
+        if (waitStart != null) StopCoroutine(waitStart);
     }
 
     private void OnEnable()
@@ -122,8 +124,9 @@ public class SoaringText : MonoBehaviour
         colorTweener.PlayForward();
         scaleTweener.PlayForward();
 
-        // Unhooks itself so a later click does not restart the fade.
+        // Unhooks itself and stops the delay, so neither a later click nor the delay restarts the fade.
         GameCamera.instance.preClick -= AnimStart;
+        if (waitStart != null) StopCoroutine(waitStart);
     }
 
     private IEnumerator WaitStart()

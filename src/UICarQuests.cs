@@ -78,20 +78,8 @@ public class UICarQuests : WindowBase
         DeleteButton.onClick.AddListener(() => { DeleteQuest(SelectedQuest); });
         SendButton.onClick.AddListener(() => { OkButtonClick(); });
 
-        // This handler is added on every open and never removed in OnClose, so the subscriptions
-        // build up.
-        Player.Current.Quests.OnQuestEnabled += (carQuestInfo) =>
-        {
-
-            for (int i = 0; i < CarQuestItems.Count; i++)
-            {
-                var item = (CarQuestItem)CarQuestItems.getElement(i);
-                if (item.QuestInfo == carQuestInfo)
-                {
-                    item.EnableQuest();
-                }
-            }
-        };
+        // Added on every open and removed again in OnClose.
+        Player.Current.Quests.OnQuestEnabled += QuestEnabled;
 
         // Passing a new iterator does not stop the one started earlier, so each open adds another
         // running copy.
@@ -100,11 +88,24 @@ public class UICarQuests : WindowBase
         StartCoroutine(UpdateAnimation());
     }
 
+    void QuestEnabled(CarQuestInfo carQuestInfo)
+    {
+        for (int i = 0; i < CarQuestItems.Count; i++)
+        {
+            var item = (CarQuestItem)CarQuestItems.getElement(i);
+            if (item.QuestInfo == carQuestInfo)
+            {
+                item.EnableQuest();
+            }
+        }
+    }
+
     public override void OnClose()
     {
         CloseButton.onClick.RemoveAllListeners();
         DeleteButton.onClick.RemoveAllListeners();
         SendButton.onClick.RemoveAllListeners();
+        Player.Current.Quests.OnQuestEnabled -= QuestEnabled;
 
         // Snaps the frame back to the first row, so the next open animates from the top.
         Frame.transform.position = new Vector3(Frame.transform.position.x, ((CarQuestItem)CarQuestItems.getElement(0)).transform.position.y, Frame.transform.position.z);

@@ -69,6 +69,7 @@ public class UIMainInterface : MonoBehaviour
         crystalCountText.text = Player.Current.Items.Gems.Count.ToString();
         coinsCountText.text = Player.Current.Items.Coins.Count.ToString();
 
+        GameCamera.instance.OnDragStart -= OnDragStart;
         GameCamera.instance.OnDragStart += OnDragStart;
 
         var entity = Player.Current.Entities.GetEntity("Storage");
@@ -305,15 +306,25 @@ public class UIMainInterface : MonoBehaviour
         Player.Current.Items.ItemsUpdatedEvent += ItemUpdate;
         PlayerExperience.LevelUpEvent += OpenLevelUpWindow;
         // Level-ups can unlock Facebook, so the button is checked again on each level-up.
-        PlayerExperience.LevelUpEvent += () => ShowFBButton(Player.FBAvailible);
+        PlayerExperience.LevelUpEvent += LevelUpShowFBButton;
         Player.NewBuildingListUpdate += SetCountOfNewInShop;
         Player.OnActiveChanged += PlayerOnOnActiveChanged;
         Population.OnValuesDown += SetPopulation;
-        CityBillboard.OnNameLoad += newName => { cityNameText.text = newName; };
+        CityBillboard.OnNameLoad += SetCityName;
 
         // The two prompt flags are saved under "vote", so a player is asked to rate at most once
         // across sessions.
         PlayerData.SerializationSubscribe<JsonObject>("vote", Serialize, Deserialize);
+    }
+
+    private void LevelUpShowFBButton()
+    {
+        ShowFBButton(Player.FBAvailible);
+    }
+
+    private void SetCityName(string newName)
+    {
+        cityNameText.text = newName;
     }
 
     private void SetPopulation(int i)
@@ -540,6 +551,21 @@ public class UIMainInterface : MonoBehaviour
     private void OnDisable()
     {
         Player.OnLoaded -= OnLoad;
+    }
+
+    // The static events outlive this panel, so a destroyed panel takes its handlers off them.
+    private void OnDestroy()
+    {
+        UIEventManager.needShowMainUI -= NeedShowMainUi;
+        Player.OnLoaded -= Player_OnLoaded;
+        Player.Current.Items.ItemsUpdatedEvent -= ItemUpdate;
+        PlayerExperience.LevelUpEvent -= OpenLevelUpWindow;
+        PlayerExperience.LevelUpEvent -= LevelUpShowFBButton;
+        Player.NewBuildingListUpdate -= SetCountOfNewInShop;
+        Player.OnActiveChanged -= PlayerOnOnActiveChanged;
+        Population.OnValuesDown -= SetPopulation;
+        CityBillboard.OnNameLoad -= SetCityName;
+        WindowBase.OnClosed -= WindowBase_OnClosed;
     }
 }
 public class NeedPeopleMessages : WindowBase

@@ -23,6 +23,7 @@ public class UIOrderDetailPanel : MonoBehaviour
     [SerializeField] private Text timeText;
 
     private QuestInfo _currentQuest;
+    private System.Collections.IEnumerator speedUpRoutine;
 
     QuestManagerBoard questManager => Player.Current.BoardQuests;
 
@@ -106,14 +107,15 @@ public class UIOrderDetailPanel : MonoBehaviour
         // The timer row is shown only while the ship is still away on this same quest.
         if (FlyingShip.instance.ReturnTime > Clocks.time 
         && _currentQuest == Player.Current.BoardQuests.CurrentQuest) {
-            StartCoroutine(UpdateSpeedUp());
+            if (speedUpRoutine != null) StopCoroutine(speedUpRoutine);
+            StartCoroutine(speedUpRoutine = UpdateSpeedUp());
 
             timeText.transform.parent.gameObject.SetActive(true);
             sendIcon.enabled = false;
         } else {
             timeText.transform.parent.gameObject.SetActive(false);
             sendIcon.enabled = true;
-            StopCoroutine(UpdateSpeedUp());
+            if (speedUpRoutine != null) StopCoroutine(speedUpRoutine);
         }
     }
 

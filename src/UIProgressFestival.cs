@@ -105,8 +105,13 @@ public class UIProgressFestival : WindowBase
 
     public override void OnClose()
     {
-        jobData.OnProduceFinish -= JobFinish;
-        jobData.OnProduceUpdate -= OnUpdate;
+        // Init returns before setting jobData for an entity without a job queue.
+        if (jobData != null)
+        {
+            jobData.OnProduceFinish -= JobFinish;
+            jobData.OnProduceUpdate -= OnUpdate;
+        }
+        closeButton.onClick.RemoveAllListeners();
         // Also hides the object directly after removing the handlers.
         gameObject.SetActive(false);
     }

@@ -264,6 +264,7 @@ public class UIProgressInterface : WindowBase
         {
             pool.Despawn(item);
         }
+        effecList.Clear();
 
         Unsubscribe();
     }

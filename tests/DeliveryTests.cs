@@ -1,3 +1,4 @@
+using System.Reflection;
 using Mimenia.SDK.Entities;
 using Xunit;
 
@@ -66,6 +67,10 @@ public class DeliveryTests : SceneTest
         Wait(301);
         Assert.Equal(0, Me.Quests.carQuests[1].deletedUntil);
         Assert.False(Shown("UICarQuests/CarQuestItems/1/deletedMark"));
+        Run("close UICarQuests");
+        Run("tap station");
+        Run("close UICarQuests");
+        Assert.Null(typeof(Mimenia.SDK.PlayerQuests).GetField("OnQuestEnabled", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Me.Quests));
     }
 
     [Fact]

@@ -33,4 +33,13 @@ public class FestivalTests : SceneTest
         Wait(1);
         Assert.False(Opened<UIProgressFestival>());
     }
+
+    [Fact]
+    public void WindowOpenedForAnEntityWithoutAQueueCloses()
+    {
+        Load();
+        Window<UIProgressFestival>().Open(Me.Entities.GetEntity("Stone"));
+        Run("close UIProgressFestival");
+        Assert.False(Opened<UIProgressFestival>());
+    }
 }

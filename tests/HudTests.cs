@@ -206,6 +206,9 @@ public class HudTests : SceneTest
         Assert.Equal("hideMain", clips.clip);
         UIEventManager.needShowMainUI(true);
         Assert.Equal("showMain", clips.clip);
+        Scene.Build(savePath);
+        UIEventManager.needShowMainUI(false);
+        Assert.Equal("showMain", clips.clip);
     }
 
     [Fact]
@@ -221,5 +224,25 @@ public class HudTests : SceneTest
         Assert.True(SoaringText.instance.IsActive());
         Wait(0.2f);
         Assert.False(SoaringText.instance.IsActive());
+    }
+
+    [Fact]
+    public void FloatingHintDelayNeitherRestartsAClickedFadeNorOutlivesAHide()
+    {
+        Load();
+        SoaringText.instance.delay = 1;
+        SoaringText.instance.Init("hello");
+        Wait(0.5f);
+        Run("tap road");
+        Wait(1.1f);
+        Assert.False(SoaringText.instance.IsActive());
+        int hides = 0;
+        SoaringText.instance.hideMessage += () => hides++;
+        SoaringText.instance.Init("again");
+        GUIManager.Instance.OpenWindow<UISettingsInterface>();
+        Run("close UISettingsInterface");
+        Run("tap road");
+        Wait(2.5f);
+        Assert.Equal(1, hides);
     }
 }

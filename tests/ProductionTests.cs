@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using Mimenia.SDK.Entities;
 using Mimenia.SDK.GUI;
@@ -149,7 +150,11 @@ public class ProductionTests : SceneTest
     {
         Load(p => Entity(p, "sawmill")["queue"]["jobs"][0]["timer"] = 3000);
         Run("tap sawmill");
+        Run("close UIProgressInterface");
+        Run("tap sawmill");
         Assert.Equal("x3", Text("UIProgressInterface/massSpeedupCount"));
+        var effects = (System.Collections.IList)typeof(UIProgressInterface).GetField("effecList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window<UIProgressInterface>());
+        Assert.Equal(3, effects.Count);
         Run("click UIProgressInterface/videoSpeedUpButton");
         Wait(0.1f);
         Assert.False(Jobs("house2").GotJob() || Jobs("sawmill").GotJob());

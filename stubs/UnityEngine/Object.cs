@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: Object (with Unity's fake null), GameObject, Component,
-// Transform and MonoBehaviour with Awake/OnEnable/OnDisable/Start messages. Not the engine; enough for the
-// UI scripts to run in a console host.
+// Transform and MonoBehaviour with Awake/OnEnable/OnDisable/Start/OnDestroy messages. Not the engine;
+// enough for the UI scripts to run in a console host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -110,7 +110,11 @@ namespace UnityEngine
         internal void MarkDestroyed()
         {
             destroyed = true;
-            foreach (var c in components) c.destroyed = true;
+            foreach (var c in components)
+            {
+                (c as MonoBehaviour)?.Destroyed();
+                c.destroyed = true;
+            }
             foreach (var child in transform.children) child.gameObject.MarkDestroyed();
         }
 
@@ -235,6 +239,11 @@ namespace UnityEngine
         {
             Message("OnDisable");
             StopAllCoroutines();
+        }
+
+        internal void Destroyed()
+        {
+            if (awoken) Message("OnDestroy");
         }
 
         internal void RunStart()
