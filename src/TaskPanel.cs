@@ -116,8 +116,7 @@ public class TaskPanel : MonoBehaviour {
     /// </summary>
     private void AdsSpeedUp()
     {
-        var _jobs = _jobData.GetJobs();
-        int count = _jobs.Count;
+        int count = _jobData.GetJobs().Count;
 
         for (int i = 0; i < count; i++)
         {
@@ -149,8 +148,7 @@ public class TaskPanel : MonoBehaviour {
             this.TimerText.enabled = false;
         }
 
-        var SpeedUpPriceDonNotCallMe = GamePricing.SpeedUpPrice(_jobData.GetCurrentJob());
-        boostPrice.text = SpeedUpPriceDonNotCallMe.ToString();
+        boostPrice.text = GamePricing.SpeedUpPrice(_jobData.GetCurrentJob()).ToString();
     }
 
     IEnumerator UpdateTimer () {

@@ -37,9 +37,7 @@ public class UINeedBuyItem : UINeedItem
         var can = true;
         foreach (var item in items)
         {
-            var remainer = (int) item.Count;
-            var countMy = Mimenia.SDK.Player.Current.Items.ItemCount(item.id);
-            can &= (remainer <= countMy);
+            can &= item.Count <= Mimenia.SDK.Player.Current.Items.ItemCount(item.id);
         }
 
         okButton.interactable = can;

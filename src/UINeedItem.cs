@@ -55,7 +55,7 @@ public class UINeedItem : WindowBase
     /// </summary>
     public static void Show(IList<Item> items, string titleText, StatisticTag pTag, GameObject pObj)
     {
-        var wnd = (UINeedItem) GUIManager.Instance.GetWindow<UINeedItem>();
+        var wnd = GUIManager.Instance.GetWindow<UINeedItem>();
         wnd.Open();
         wnd.SetItems(items, pTag, pObj);
         wnd.okButton.onClick.AddListener(() => { wnd.Close(); });

@@ -27,8 +27,7 @@ public class UIOrderItem : GUIItem, IPointerClickHandler {
 
             int i = 0;
             foreach (var r in quest.rewards) {
-                var e = (rewardList.getElement(i++) as ItemPrefab);
-                e.Init(r.itemID, r.itemCount.ToString());
+                (rewardList.getElement(i++) as ItemPrefab).Init(r.itemID, r.itemCount.ToString());
             }
         }
     }

@@ -124,8 +124,7 @@ public class UIOrdersInterface : WindowBase {
         var index = 0;
         foreach (var quest in questList) {
             if (quest.ready && quest.time <= 0) {
-                index = questList.IndexOf(quest);
-                return index;
+                return questList.IndexOf(quest);
             }
         }
         return index;
