@@ -130,20 +130,20 @@ public class UIMainInterface : MonoBehaviour
         if (TopObjectEntity == storageMapObjectData.Entity)
             return;
 
-        var posForEntity = TopObjectEntity.ViewObjectPosition;
-        var posForSize = mapobj.MapSize;
-        var posForEntityTwo = storageMapObjectData.Entity.ViewObjectPosition;
-        var posForSizeTwo = storageMapObjectData.MapSize;
+        var entityPosition = TopObjectEntity.ViewObjectPosition;
+        var entitySize = mapobj.MapSize;
+        var storagePosition = storageMapObjectData.Entity.ViewObjectPosition;
+        var storageSize = storageMapObjectData.MapSize;
 
         // Overlap test on the x axis. Two footprints overlap when their centres are closer than
         // half of each size added together, less half a cell. Example: sizes 3 and 4 give a limit
         // of 1.5 + 2 - 0.5 = 3, so a centre gap of 3 still counts and 3.5 does not.
-        if (Mathf.Abs(posForEntity.x - posForEntityTwo.x) > (posForSize.x * 0.5f) + posForSizeTwo.x * 0.5f - 0.5f)
+        if (Mathf.Abs(entityPosition.x - storagePosition.x) > (entitySize.x * 0.5f) + storageSize.x * 0.5f - 0.5f)
             return;
 
         // The same test on z. The storage dialog opens only when the footprints overlap on both
         // axes.
-        if (Mathf.Abs(posForEntity.z - posForEntityTwo.z) > (posForSize.z * 0.5f) + posForSizeTwo.z * 0.5f - 0.5f)
+        if (Mathf.Abs(entityPosition.z - storagePosition.z) > (entitySize.z * 0.5f) + storageSize.z * 0.5f - 0.5f)
             return;
 
         UIMoveBuildingsInStorage.Show(TopObjectEntity);
@@ -299,7 +299,7 @@ public class UIMainInterface : MonoBehaviour
         Player.OnLoaded += Player_OnLoaded;
     }
 
-    private void Player_OnLoaded(Player arg1, bool arg2)
+    private void Player_OnLoaded(Player player, bool isFirstLoad)
     {
         Player.OnLoaded -= Player_OnLoaded;
 
@@ -381,12 +381,12 @@ public class UIMainInterface : MonoBehaviour
             return;
         }
 
-        var tmpCount = ShopWindow.instance.GetCountOfNew();
-        newItemsInShopCountText.transform.parent.gameObject.SetActive((tmpCount > 0));
+        var newCount = ShopWindow.instance.GetCountOfNew();
+        newItemsInShopCountText.transform.parent.gameObject.SetActive((newCount > 0));
 
-        if (tmpCount > 0)
+        if (newCount > 0)
         {
-            newItemsInShopCountText.text = tmpCount.ToString();
+            newItemsInShopCountText.text = newCount.ToString();
         }
     }
 
@@ -441,13 +441,13 @@ public class UIMainInterface : MonoBehaviour
         action.Execute();
     }
 
-    private void Deserialize(Player arg1, JsonObject _jsonObject)
+    private void Deserialize(Player player, JsonObject _jsonObject)
     {
         _isVote = JSONHelper.Get(_jsonObject, "v", false);
         _isLevelShow = JSONHelper.Get(_jsonObject, "l", false);
     }
 
-    private JsonObject Serialize(Player arg1)
+    private JsonObject Serialize(Player player)
     {
         return new JsonObject
         {
