@@ -23,7 +23,7 @@ public static class Program
             try
             {
                 if (!Run(words)) return;
-                if (words[0] != "wait") Time.Advance(0.1f);
+                if (words[0] != "wait") Time.Advance(Time.deltaTime);
             }
             catch (Exception e)
             {

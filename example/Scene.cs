@@ -41,7 +41,7 @@ public static class Scene
         var gui = Make<GUIManager>("GUIManager").transform;
         foreach (var type in typeof(WindowBase).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(WindowBase))))
             Make(type, type.Name, gui, SetScene);
-        Time.Advance(0.1f);
+        Time.Advance(Time.deltaTime);
     }
 
     static void SetScene(Component window)

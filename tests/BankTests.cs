@@ -14,7 +14,7 @@ public class BankTests : SceneTest
     {
         Load();
         UIBank.ShowGem(StatisticTag.DIRECT_FOLLOW);
-        Wait(0.1f);
+        Wait(Time.deltaTime);
         Assert.Equal(2, Tiles().Length);
         Wait(0.3f);
         Assert.Equal(new[] { "10", "$0.99", "60", "$4.99", "150", "$9.99" }, Tiles().Select(l => l.Split('"')[1]));

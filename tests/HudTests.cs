@@ -129,7 +129,7 @@ public class HudTests : SceneTest
         Assert.Equal(asked, Opened<UIMoveBuildingsInStorage>());
         if (!asked) return;
         Run("click UIMoveBuildingsInStorage/closeButton");
-        Wait(0.1f);
+        Wait(Time.deltaTime);
         Assert.Equal(6, Me.Entities.GetEntity("House").ViewObjectPosition.x);
     }
 

@@ -156,7 +156,7 @@ public class ProductionTests : SceneTest
         var effects = (System.Collections.IList)typeof(UIProgressInterface).GetField("effecList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window<UIProgressInterface>());
         Assert.Equal(3, effects.Count);
         Run("click UIProgressInterface/videoSpeedUpButton");
-        Wait(0.1f);
+        Wait(UnityEngine.Time.deltaTime);
         Assert.False(Jobs("house2").GotJob() || Jobs("sawmill").GotJob());
         Assert.Single(Jobs("bakery").GetJobs());
         Assert.True(Jobs("festival").GotJob());
