@@ -121,13 +121,12 @@ public class UIOrdersInterface : WindowBase {
     //Select order
 
     private int CurrentOrder () {
-        var index = 0;
         foreach (var quest in questList) {
             if (quest.ready && quest.time <= 0) {
                 return questList.IndexOf(quest);
             }
         }
-        return index;
+        return 0;
     }
 
     //Set Animation
