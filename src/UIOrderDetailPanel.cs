@@ -104,10 +104,11 @@ public class UIOrderDetailPanel : MonoBehaviour
                             data.icon);
         }
 
+        if (speedUpRoutine != null) StopCoroutine(speedUpRoutine);
+
         // The timer row is shown only while the ship is still away on this same quest.
         if (FlyingShip.instance.ReturnTime > Clocks.time 
         && _currentQuest == Player.Current.BoardQuests.CurrentQuest) {
-            if (speedUpRoutine != null) StopCoroutine(speedUpRoutine);
             StartCoroutine(speedUpRoutine = UpdateSpeedUp());
 
             timeText.transform.parent.gameObject.SetActive(true);
@@ -115,7 +116,6 @@ public class UIOrderDetailPanel : MonoBehaviour
         } else {
             timeText.transform.parent.gameObject.SetActive(false);
             sendIcon.enabled = true;
-            if (speedUpRoutine != null) StopCoroutine(speedUpRoutine);
         }
     }
 
