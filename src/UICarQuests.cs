@@ -168,7 +168,7 @@ public class UICarQuests : WindowBase
         // steps. The loop stops once it is within one step of the target.
         var step = AnimationTime;
 
-        int coef = 15;
+        int stepsUntilWait = 15;
 
         while (Math.Abs(Frame.transform.position.y - SelectedQuest.transform.position.y) > step)
         {
@@ -182,11 +182,11 @@ public class UICarQuests : WindowBase
                 Frame.transform.position = new Vector3(Frame.transform.position.x, Frame.transform.position.y - step, Frame.transform.position.z);
             }
 
-            coef--;
+            stepsUntilWait--;
 
-            if (coef == 0)
+            if (stepsUntilWait == 0)
             {
-                coef = 15;
+                stepsUntilWait = 15;
                 yield return new WaitForSeconds(AnimationTime);
             }
         }

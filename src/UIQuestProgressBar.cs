@@ -66,8 +66,8 @@ public class UIQuestProgressBar : MonoBehaviour
         }
     }
 
-    public void SetActive (bool v) {
-        gameObject.SetActive(v);
+    public void SetActive (bool active) {
+        gameObject.SetActive(active);
     }
 
 }
